@@ -276,7 +276,7 @@ void Start () {
       if(GUI.Button(menuRect,string.Empty,"menuBtn"))
       {
           Time.timeScale=1;
-          StartCoroutine("ClearRam","0");
+          StartCoroutine("ClearRam",0f);
           Application.LoadLevel(0);
       }
       
@@ -365,7 +365,7 @@ void Start () {
 				}
 				dataHandler.SaveData(playerName,(int)Car.score);
 			}
-			StartCoroutine("ClearRam","0");
+			StartCoroutine("ClearRam",0f);
 			Application.LoadLevel(0);
 		}
 		
