@@ -50,7 +50,7 @@ public static class Game
         switch (words[0])
         {
             case "frames": Frames(int.Parse(rest)); break;
-            case "seconds": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameSeconds)); break;
+            case "seconds": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameSeconds), true); break;
             case "click":
                 string[] xy = rest.Split(' ');
                 Engine.Tap(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
@@ -74,8 +74,14 @@ public static class Game
         return !Engine.QuitRequested;
     }
 
-    static void Frames(int count)
+    /// <summary>Paced frames keep to the clock, as on a phone, so that the menu's download thread has its time.</summary>
+    static void Frames(int count, bool paced = false)
     {
-        for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Step();
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; i < count && !Engine.QuitRequested; i++)
+        {
+            Engine.Step();
+            if (paced) System.Threading.Thread.Sleep(Math.Max(0, (int)((i + 1) * Engine.FrameSeconds * 1000 - clock.ElapsedMilliseconds)));
+        }
     }
 }
