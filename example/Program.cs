@@ -1,5 +1,6 @@
 // The start: does Unity's part for the game scripts on the engine stand-in. It builds the three
-// scenes, loads scene 0 and reads commands from standard input, one frame step per input command.
+// scenes, loads scene 0 and reads commands from standard input. An input command runs its frame and
+// the next, which shows its result.
 using System;
 using System.Globalization;
 using System.IO;
@@ -54,13 +55,13 @@ public static class Game
             case "click":
                 string[] xy = rest.Split(' ');
                 Engine.Tap(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
-                Frames(1);
+                Frames(2);
                 break;
             case "key":
                 Engine.PressKey(Enum.Parse<KeyCode>(rest, true));
                 Frames(2);
                 break;
-            case "type": Engine.Type(rest); Frames(1); break;
+            case "type": Engine.Type(rest); Frames(2); break;
             case "touch": Engine.Touch(rest == "on"); break;
             case "tilt": Engine.Tilt(float.Parse(rest, CultureInfo.InvariantCulture)); break;
             case "suspend": Engine.Suspend(); Frames(1); break;
