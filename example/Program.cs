@@ -19,7 +19,11 @@ public static class Program
         }
         Game.Start(data, seed);
         string line;
-        while ((line = Console.ReadLine()) != null && Game.Execute(line)) { }
+        while ((line = Console.ReadLine()) != null)
+        {
+            try { if (!Game.Execute(line)) break; }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { Engine.Print("bad command: " + line); }
+        }
         // The menu's download thread is not a background thread; it must not keep the program open.
         Environment.Exit(0);
         return 0;

@@ -85,7 +85,8 @@ namespace UnityEngine
                     else if (c is Renderer r && r.enabled && camera != null)
                     {
                         float ahead = p.z - camera.transform.position.z;
-                        if (ahead >= 0 && ahead <= 100) lines.Add($"renderer {g.name} at {p}");
+                        Texture shown = r.materials.Length > 0 ? r.materials[0].mainTexture : null;
+                        if (ahead >= 0 && ahead <= 100) lines.Add($"renderer {g.name} at {p}" + (shown != null ? " texture=" + shown.name : ""));
                     }
                 }
             }
