@@ -19,6 +19,17 @@ public class Session
         return folder;
     }
 
+    /// <summary>The checkout's root folder.</summary>
+    public static string Repository
+    {
+        get
+        {
+            string folder = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "Assembly-CSharp.csproj"))) folder = Path.GetDirectoryName(folder);
+            return folder;
+        }
+    }
+
     public string Xml => File.ReadAllText(Path.Combine(Data, "moto.xml"));
 
     /// <summary>Writes moto.xml with these DataList elements; the others take their defaults.</summary>
