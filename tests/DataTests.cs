@@ -23,3 +23,20 @@ public class DataTests
         Assert.Equal(new[] { 120, 115, 110, 100, 90, 80, 70, 60, 50, 40 }, scores);
     }
 }
+
+public class CorruptDataTests
+{
+    [Fact]
+    public void ACorruptFileLoadsAsNullAndNoSaveOverwritesIt()
+    {
+        string folder = Session.NewFolder();
+        File.WriteAllText(Path.Combine(folder, "moto.xml"), "<DataList><runTime>x");
+        Application.persistentDataPath = folder;
+        var data = new DataHandler();
+
+        Assert.Null(data.LoadData());
+        data.SaveData("Ann", 50);
+        data.saveMusicStatus(0);
+        Assert.Equal("<DataList><runTime>x", File.ReadAllText(Path.Combine(folder, "moto.xml")));
+    }
+}
