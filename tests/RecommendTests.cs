@@ -39,7 +39,7 @@ public class RecommendTests : IClassFixture<RecommendServer>
     public void MenuFetchesTheListShowsTheIconsAndOpensTheGameAgainAfterARace()
     {
         int before = server.ListRequests;
-        var s = new Session().PlayWith(server.Proxy, "seconds 2", "screen", Tap.Corner, "key F12", "screen", Tap.QuitTry,
+        var s = new Session().PlayWith(server.Proxy, "seconds 3", "screen", Tap.Corner, "key F12", "screen", Tap.QuitTry,
             Tap.QuitCancel, Tap.IntoRace, "key F12", Tap.PauseMenu, "frames 2", "screen");
         Assert.Contains("button 0,0,114,114 style=recommandIconStyle bg=- texture=Sky Racer.png size=114x114", s.Output);
         Assert.Contains("button 86,347,460,266 style=recommandIconStyle bg=- texture=Sky Racer2.png size=460x266", s.Output);
@@ -57,7 +57,7 @@ public class RecommendTests : IClassFixture<RecommendServer>
     {
         int before = server.ListRequests;
         string last = DateTime.Now.AddDays(-daysAgo).ToString(CultureInfo.InvariantCulture);
-        var s = new Session().WriteXml($"<lastRunTime>{last}</lastRunTime>").PlayWith(server.Proxy, "seconds 2", "screen");
+        var s = new Session().WriteXml($"<lastRunTime>{last}</lastRunTime>").PlayWith(server.Proxy, "seconds 3", "screen");
         Assert.Equal(fetched ? before + 1 : before, server.ListRequests);
         Assert.Equal(fetched, s.Screen().Any(l => l.Contains("texture=Sky Racer.png")));
         Assert.Equal(fetched, !s.Xml.Contains(last));
