@@ -228,7 +228,11 @@ public static class Scenes
             else if (type == typeof(AudioClip)) f.SetValue(target, new AudioClip { name = f.Name });
             else if (type == typeof(GUIStyle)) f.SetValue(target, new GUIStyle { name = f.Name });
             else if (type == typeof(AudioClip[])) f.SetValue(target, Array(arrayLength, i => new AudioClip { name = f.Name + i }));
-            else if (type == typeof(Texture2D[])) f.SetValue(target, Array(arrayLength, i => Art(f.Name + i, Art(f.Name).width, Art(f.Name).height)));
+            else if (type == typeof(Texture2D[]))
+            {
+                Texture2D frame = Art(f.Name);
+                f.SetValue(target, Array(arrayLength, i => Art(f.Name + i, frame.width, frame.height)));
+            }
             else if (type == typeof(Texture[])) f.SetValue(target, Array<Texture>(arrayLength, i => Art(f.Name + i)));
         }
     }

@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>The race's jobs, played through the example as a user would.</summary>
 public class RaceTests
 {
-    const string HighScoreOf1000ByBob = "<userDataList><UserData><name>Zed</name><score>1000</score></UserData></userDataList><currentUser>Bob</currentUser>";
+    static readonly string HighScoreOf1000ByBob = Session.Scores(("Zed", 1000)) + "<currentUser>Bob</currentUser>";
 
     static string[] Every(int frames, int times) => Enumerable.Range(0, times).SelectMany(_ => new[] { "frames " + frames, "screen" }).ToArray();
 
@@ -64,7 +64,7 @@ public class RaceTests
     [Fact]
     public void BannersShowReadyGoHintsCarefulSpeedUpAndNewRecord()
     {
-        var s = new Session().WriteXml("<userDataList><UserData><name>Zed</name><score>5</score></UserData></userDataList>")
+        var s = new Session().WriteXml(Session.Scores(("Zed", 5)))
             .Play(Tap.IntoRace, "tilt 1", Every(30, 10), "touch on", Every(30, 20));
         foreach (string banner in new[] { "ready", "go", "info_touch", "info_touch_icon", "info_control", "becareful", "speedup", "newrecord" })
             Assert.Contains($"guitexture {banner}(Clone) at", s.Output);
