@@ -26,17 +26,21 @@ public class JsonTests
         var fields = o.ToDictionary();
         Assert.Equal(new[] { "id", "ok", "name", "n" }, fields.Keys);
         Assert.Equal(new[] { "a", "True", "Sky", "5" }, fields.Values);
+
+        var fromDictionary = new JSONObject(new Dictionary<string, string> { ["k"] = "v" });
+        Assert.Equal("v", fromDictionary["k"].str);
+        Assert.Equal("{\"k\":\"v\"}", fromDictionary.print());
     }
 
     [Fact]
-    public void ParserSplitsOnlyAtTheTopLevelAndKeepsEscapesAsWritten()
+    public void ParserSplitsOnlyAtTheTopLevelAndReadsEscapes()
     {
         var o = new JSONObject("{\"a\":{\"b\":[1,{\"c\":\"x,y:z\"}]},\"d\":\"q\\\"u,o\",\"e\": \"v\"}");
         JSONObject b = o["a"]["b"];
         Assert.Equal(JSONObject.Type.ARRAY, b.type);
         Assert.Equal(2, b.list.Count);
         Assert.Equal("x,y:z", b[1]["c"].str);
-        Assert.Equal("q\\\"u,o", o["d"].str);
+        Assert.Equal("q\"u,o", o["d"].str);
         // A value after a space parses as null.
         Assert.Equal(JSONObject.Type.NULL, o["e"].type);
     }

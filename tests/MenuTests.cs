@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 /// <summary>The menu's jobs, played through the example as a user would.</summary>
@@ -26,6 +27,28 @@ public class MenuTests
         Assert.Contains("<runTime>7</runTime>", s.Xml);
         Assert.DoesNotContain(s.Screen(), l => l.Contains("rateBg"));
         Assert.Contains(s.Screen(), l => l.Contains("style=playBtn"));
+    }
+
+    [Fact]
+    public void RatePromptButtonsScaleOnceOnAnotherScreenSize()
+    {
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
+        Engine.Out = new StringWriter();
+        Application.persistentDataPath = new Session().WriteXml("<runTime>5</runTime>").Data;
+        (Screen.width, Screen.height) = (1280, 1920);
+        try
+        {
+            Scenes.Register();
+            Engine.LoadLevel(0);
+            Engine.Step();
+            Assert.Contains("texture 853.3,1371.4,240,160 okBtn", Engine.ScreenLines());
+            Assert.Contains("texture 182,1371.4,240,160 cancelBtn", Engine.ScreenLines());
+        }
+        finally
+        {
+            (Screen.width, Screen.height) = (640, 960);
+            Common.isRate = false;
+        }
     }
 
     [Theory]

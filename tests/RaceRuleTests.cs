@@ -82,6 +82,20 @@ public class RaceRuleTests
     }
 
     [Fact]
+    public void BackKeyResumeKeepsTheScreenAwakeAsTheResumeButtonDoes()
+    {
+        StartRace();
+        Engine.PressKey(KeyCode.F12);
+        Engine.Step();
+        Engine.Step();
+        Assert.True(CameraScript.isPause);
+        Engine.PressKey(KeyCode.F12);
+        Engine.Step();
+        Assert.False(CameraScript.isPause);
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+    }
+
+    [Fact]
     public void SpeedGaugeBucketsNeedleAndFigureInMphAndKmh()
     {
         StartRace();

@@ -11,13 +11,14 @@ public sealed class RecommendServer : IDisposable
     int listRequests;
     public readonly string Proxy;
 
-    public RecommendServer()
+    public RecommendServer() : this(Path.Combine(Session.Repository, "stubs", "recommend", "server.py")) { }
+
+    internal RecommendServer(string script)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        string script = Path.Combine(Session.Repository, "stubs", "recommend", "server.py");
         server = Process.Start(new ProcessStartInfo("python3", $"\"{script}\" --port {port}") { RedirectStandardOutput = true, RedirectStandardError = true });
         server.ErrorDataReceived += (_, e) => { if (e.Data != null && e.Data.Contains("more_iphone.json")) Interlocked.Increment(ref listRequests); };
         server.BeginErrorReadLine();
@@ -48,6 +49,22 @@ public class RecommendTests : IClassFixture<RecommendServer>
         Assert.Equal(4, Directory.GetFiles(s.Data, "*.png").Length);
         Assert.Matches("<lastRunTime>.+</lastRunTime>", s.Xml);
         Assert.Equal(before + 1, server.ListRequests);
+    }
+
+    [Fact]
+    public void AFailedIconDownloadKeepsTheDefaultIconsAndClearsTheTimeForTheNextStart()
+    {
+        string stub = Path.Combine(Session.Repository, "stubs", "recommend"), root = Session.NewFolder();
+        Directory.CreateDirectory(Path.Combine(root, "files", "recommend"));
+        File.Copy(Path.Combine(stub, "server.py"), Path.Combine(root, "server.py"));
+        File.Copy(Path.Combine(stub, "files", "recommend", "more_iphone.json"), Path.Combine(root, "files", "recommend", "more_iphone.json"));
+        using var iconless = new RecommendServer(Path.Combine(root, "server.py"));
+
+        var s = new Session().PlayWith(iconless.Proxy, "seconds 2", "screen");
+        Assert.Contains(s.Screen(), l => l.Contains("texture=defaultRecommandIcon1"));
+        Assert.Contains("<lastRunTime>0</lastRunTime>", s.Xml);
+        Assert.Empty(Directory.GetFiles(s.Data, "*.png"));
+        Assert.Equal(1, iconless.ListRequests);
     }
 
     [Theory]

@@ -163,7 +163,7 @@ public class BigCarCollider : MonoBehaviour {
 
 			//display additional green gui
 			addVector3.Set (x, y-0.05f, z);
-			addGreenNomalTexture = (GUITexture)Instantiate (addGui_blue,  addVector3, transform.rotation);
+			addGreenNomalTexture = (GUITexture)Instantiate (addGui_green,  addVector3, transform.rotation);
 			green_color= addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -180,7 +180,7 @@ public class BigCarCollider : MonoBehaviour {
 
 			//display additional green gui
 			addVector3.Set (x, y-0.05f, z);
-			addGreenNomalTexture = (GUITexture)Instantiate (addGui_blue,  addVector3, transform.rotation);
+			addGreenNomalTexture = (GUITexture)Instantiate (addGui_green,  addVector3, transform.rotation);
 			green_color= addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -197,7 +197,7 @@ public class BigCarCollider : MonoBehaviour {
 			
 			//display additional green gui
 			addVector3.Set (x,  y-0.05f, z);
-			addGreenNomalTexture = (GUITexture)Instantiate (addGui_blue,  addVector3, transform.rotation);
+			addGreenNomalTexture = (GUITexture)Instantiate (addGui_green,  addVector3, transform.rotation);
 			green_color= addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -214,7 +214,7 @@ public class BigCarCollider : MonoBehaviour {
 			
 			//display additional green gui
 			addVector3.Set (x,  y-0.05f, z);
-			addGreenNomalTexture = (GUITexture)Instantiate (addGui_blue,  addVector3, transform.rotation);
+			addGreenNomalTexture = (GUITexture)Instantiate (addGui_green,  addVector3, transform.rotation);
 			green_color= addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;

@@ -125,7 +125,8 @@ void Start () {
 		     
 				isPause=false;
 				Time.timeScale=1;
-				Common.unlockScreen();
+				// The same as the resume button: the screen stays awake again.
+				Common.lockScreen();
 			}else
 			{
 

@@ -252,7 +252,7 @@ public class Dashboard : MonoBehaviour {
 
 		// Pivot is the centre of the needle. The rotation changes GUI.matrix for everything drawn
 		// after it, so the needle must stay the last draw call.
-		Vector2 rotateAroundPoint = new Vector2(Screen.width / 32 + proportionW * speed0Texture.width / 2, (Screen.height / 18.4f) + proportionH * arrowTexture.texture.height / 2);
+		Vector2 rotateAroundPoint = new Vector2(Screen.width / 32 + proportionW * speed0Texture.width / 2, (Screen.height / 18.4f) + proportionW * arrowTexture.texture.height / 2);
 		GUIUtility.RotateAroundPivot(rotAngle, rotateAroundPoint);
 		GUI.DrawTexture(arrowRect, arrowTexture.texture);
 	}

@@ -31,10 +31,11 @@ public class DataHandler
 			if(File.Exists(fileLocation + "/" +fileName))
 			{
 				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-				StreamReader mReader = new StreamReader(fileLocation + "/" +fileName);
-				// The reader is only closed on success. If Deserialize throws, Close is skipped.
-				mList = mSerializer.Deserialize(mReader) as DataList;
-				mReader.Close();
+				// The reader is closed whether Deserialize succeeds or throws.
+				using (StreamReader mReader = new StreamReader(fileLocation + "/" +fileName))
+				{
+					mList = mSerializer.Deserialize(mReader) as DataList;
+				}
 			}
 			else
 			{
@@ -64,10 +65,11 @@ public class DataHandler
 
 			// StreamWriter truncates the file before serialising. A failure mid-write leaves a
 			// partial file, and the next LoadData then returns null.
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 
 		}
 		catch
@@ -81,10 +83,11 @@ public class DataHandler
 			DataList mList = LoadData();
 			mList.isMusic = status;
 
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 
 		}
 		catch
@@ -98,10 +101,11 @@ public class DataHandler
 			DataList mList = LoadData();
 			mList.isVibrat = status;
 
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 
 		}
 		catch
@@ -115,10 +119,11 @@ public class DataHandler
 			DataList mList = LoadData();
 			mList.runTime = runTime;
 
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 
 		}
 		catch
@@ -132,10 +137,11 @@ public class DataHandler
 			DataList mList = LoadData();
 			mList.isRate = isRate;
 
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 
 		}
 		catch
@@ -149,10 +155,11 @@ public class DataHandler
 			DataList mList = LoadData();
 			mList.currentUser = currentUser;
 
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 
 		}
 		catch
@@ -166,10 +173,11 @@ public class DataHandler
 			DataList mList = LoadData();
 			mList.isMph = isMph;
 
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 
 		}
 		catch
@@ -183,10 +191,11 @@ public class DataHandler
 			DataList mList = LoadData();
 			mList.isAutoLock = isAutoLock;
 
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 		}
 		catch
 		{
@@ -199,10 +208,11 @@ public class DataHandler
 			DataList mList = LoadData();
 			mList.lastRunTime = lastRunTime;
 
-			StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName);
-			XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
-			mSerializer.Serialize(mWriter, mList);
-			mWriter.Close();
+			using (StreamWriter mWriter = new StreamWriter(fileLocation + "/" +fileName))
+			{
+				XmlSerializer mSerializer = new XmlSerializer(typeof(DataList));
+				mSerializer.Serialize(mWriter, mList);
+			}
 
 		}
 		catch

@@ -113,6 +113,7 @@ public class GUIHomepage : MonoBehaviour {
     Thread thread;
     string dataPath;
     static bool isFinishDownloadRecommand = false, isRecommand = false;
+    static bool isDownloadFailed = false;
     /// <summary>
     /// 设置背景图片
     /// </summary>
@@ -279,10 +280,9 @@ public class GUIHomepage : MonoBehaviour {
         okHeight = (int)(ratioY*okBtn.height);
         cancelWidth = (int)(ratioX*cancelBtn.width);
         cancelHeight = (int)(ratioY*cancelBtn.height);
-        // okWidth and cancelWidth are already scaled, so multiplying by the ratio again scales
-        // these two rects twice. On a 1280x1920 screen a 100px button comes out 400px wide.
-        cancelRect = new Rect(Screen.width / 7,Screen.height / 1.4f,cancelWidth * ratioX, cancelHeight * ratioY);
-        okRect = new Rect(Screen.width / 1.5f, Screen.height / 1.4f, okWidth * ratioX, okHeight * ratioY);
+        // okWidth and cancelWidth are already scaled, so they go into the rects as they are.
+        cancelRect = new Rect(Screen.width / 7,Screen.height / 1.4f,cancelWidth, cancelHeight);
+        okRect = new Rect(Screen.width / 1.5f, Screen.height / 1.4f, okWidth, okHeight);
 
         //设置
         settingBaseBgRect = new Rect(0f, 0f, settingBaseBg.width * ratioX, settingBaseBg.height * ratioY);
@@ -332,6 +332,12 @@ public class GUIHomepage : MonoBehaviour {
         {
 	        StartCoroutine(GetRecommandField());//加入推荐游戏
 	        isRecommand = false;
+	        // A failed download keeps no time, so the next start fetches again.
+	        if (isDownloadFailed)
+	        {
+		        isDownloadFailed = false;
+		        dataHandler.saveLastRunTime("0");
+	        }
         }
     }
 
@@ -605,28 +611,37 @@ public class GUIHomepage : MonoBehaviour {
     /// </summary>
     void GetRecommand(){
 
-        // Runs on a worker thread. When no list is cached, it fetches one. Any failure from the
-        // network or file calls below is not caught here, so the finish flags are then never set.
-        if (RecommandModel.fieldList.Count == 0)
-        {//如果没有推荐游戏信息，那么到自己服务器上获取推荐游戏信息
-            RecommandHandler.ObtainRecommand();
-        }
-
-        foreach(FieldModel model in RecommandModel.fieldList)
+        // Runs on a worker thread. When no list is cached, it fetches one. No list, or a failure
+        // from the network or file calls below, marks the download failed; Update then clears
+        // the stored time on the main thread.
+        try
         {
-            // Names from the fetched list build file paths. Entries whose paths would resolve
-            // outside the persistent data folder are skipped.
-            if (!IsInDataPath(dataPath + "/" + model.name + ".png") || !IsInDataPath(dataPath + "/" + model.name + "2.png"))
-            {
-                continue;
+            if (RecommandModel.fieldList.Count == 0)
+            {//如果没有推荐游戏信息，那么到自己服务器上获取推荐游戏信息
+                RecommandHandler.ObtainRecommand();
             }
-            // Both images are downloaded again if either one is missing, so a half-finished pair
-            // gets repaired.
-            if (File.Exists(dataPath + "/" + model.name + ".png") == false || File.Exists(dataPath + "/" + model.name + "2.png") == false)
+
+            foreach(FieldModel model in RecommandModel.fieldList)
             {
-                DownLoadWebImage(model.icon, dataPath + "/" + model.name + ".png");
-                DownLoadWebImage(model.icon2, dataPath + "/" + model.name + "2.png");
+                // Names from the fetched list build file paths. Entries whose paths would resolve
+                // outside the persistent data folder are skipped.
+                if (!IsInDataPath(dataPath + "/" + model.name + ".png") || !IsInDataPath(dataPath + "/" + model.name + "2.png"))
+                {
+                    continue;
+                }
+                // Both images are downloaded again if either one is missing, so a half-finished pair
+                // gets repaired.
+                if (File.Exists(dataPath + "/" + model.name + ".png") == false || File.Exists(dataPath + "/" + model.name + "2.png") == false)
+                {
+                    DownLoadWebImage(model.icon, dataPath + "/" + model.name + ".png");
+                    DownLoadWebImage(model.icon2, dataPath + "/" + model.name + "2.png");
+                }
             }
+            isDownloadFailed = RecommandModel.fieldList.Count == 0;
+        }
+        catch (Exception)
+        {
+            isDownloadFailed = true;
         }
 
 	    isFinishDownloadRecommand = true;
@@ -688,13 +703,24 @@ public class GUIHomepage : MonoBehaviour {
         byte[] thebox = new byte[1024];
         int bytesread = 1;
         // Copies the response in 1 KB blocks until Read returns 0. bytesread starts at 1 only so
-        // that the loop is entered.
-        while (bytesread > 0)
+        // that the loop is entered. A failed read or write closes both streams and leaves no
+        // partial icon behind.
+        try
         {
+            while (bytesread > 0)
+            {
 
-            bytesread = myStream.Read(thebox, 0, 1024);
+                bytesread = myStream.Read(thebox, 0, 1024);
 
-            newFile.Write(thebox, 0, bytesread);
+                newFile.Write(thebox, 0, bytesread);
+            }
+        }
+        catch
+        {
+            newFile.Close();
+            myStream.Close();
+            File.Delete(Path);
+            throw;
         }
 
         newFile.Close();

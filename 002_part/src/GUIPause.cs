@@ -42,8 +42,15 @@ public class GUIPause : MonoBehaviour {
 		GUI.DrawTexture(titleRect,title);
 		
 		//menu button
-		GUI.Button (replayRect,"","replayBtn");
-		GUI.Button (resumeRect,"","resumeBtn");
+		if(GUI.Button (replayRect,"","replayBtn")){
+			Time.timeScale=1;
+			Application.LoadLevel(1);
+		}
+		if(GUI.Button (resumeRect,"","resumeBtn")){
+			CameraScript.isPause=false;
+			Time.timeScale=1;
+			Screen.sleepTimeout=-1;
+		}
 		if(GUI.Button (menuRect,"","menuBtn")){
 			Application.LoadLevel(0);
 		}

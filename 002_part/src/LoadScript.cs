@@ -38,11 +38,10 @@ public class LoadScript : MonoBehaviour {
 	
 	void FixedUpdate () {
 		if(flag){
-			// flag is set once in LoadScene, so each loop advances its frame only once after
-			// loading starts.
+			// flag stays set once LoadScene starts loading, so a loop starts every step and each
+			// advances its frame after its delay, as the menu's logo does.
 			StartCoroutine("ProgressLoop", 0.1f);
 			StartCoroutine("PlayLoop", 0.1f);
-			flag = false;
 		}
 	}
 	

@@ -134,9 +134,9 @@ public class MediumCarCollider : MonoBehaviour {
 			levelTexture.transform.position = levelVector3;
 			
 			addVector3.Set(gui_x ,gui_y - 0.05f,z);
-			// The green plus sign is cloned from addGui_blue; green_color is then set to green,
+			// The green plus sign is cloned from addGui_green; green_color is then set to green,
 			// but no colour is assigned to the clone here.
-			addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation)as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation)as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -150,7 +150,7 @@ public class MediumCarCollider : MonoBehaviour {
 			scroeGui[3].color = Color.green;
 			levelTexture.transform.position = levelVector3;
 			addVector3.Set(gui_x ,gui_y - 0.05f,z);
-			addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation)as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation)as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -165,7 +165,7 @@ public class MediumCarCollider : MonoBehaviour {
 			levelTexture.transform.position = levelVector3;
 			
 			addVector3.Set(gui_x ,gui_y - 0.05f,z);
-			addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation)as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation)as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -180,7 +180,7 @@ public class MediumCarCollider : MonoBehaviour {
 			levelTexture.transform.position = levelVector3;
 			
 			addVector3.Set(gui_x ,gui_y - 0.05f,z);
-			addGreenNomalTexture = Instantiate(addGui_blue,addVector3,transform.rotation)as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green,addVector3,transform.rotation)as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;

@@ -173,7 +173,7 @@ public class RecommandHandler : MonoBehaviour {
             foreach (KeyValuePair<string, string> kvp in dic)
             {
                 keys.Add(kvp.Key);
-                list.Add(kvp.Value);
+                list.Add(new JSONObject() { type = Type.STRING, str = kvp.Value });
             }
         }
 
@@ -201,14 +201,14 @@ public class RecommandHandler : MonoBehaviour {
 					    type = Type.NULL;
                     }else if (str[0] == '"') {
 					    type = Type.STRING;
-					    // Strips only the outer quotes. Escape sequences stay as written, so
-					    // "a\"b" keeps its backslash.
-					    this.str = str.Substring(1, str.Length - 2);
+					    // Strips the outer quotes and reads the escape sequences, so "a\"b"
+					    // gives a"b and "a\/b" gives a/b.
+					    this.str = System.Text.RegularExpressions.Regex.Unescape(str.Substring(1, str.Length - 2));
 				    }else {
 					    try {
 						    // A number is tried first. Only a FormatException falls through to
 						    // object or array parsing.
-						    n = System.Convert.ToDouble(str);
+						    n = System.Convert.ToDouble(str, System.Globalization.CultureInfo.InvariantCulture);
 						    type = Type.NUMBER;
 					    }
 					    catch (System.FormatException) {
@@ -245,7 +245,7 @@ public class RecommandHandler : MonoBehaviour {
                                 if (str[i] == '"') {
                                     isInQuotes = !isInQuotes;
                                 }
-                                if (str[i] == '[' || str[i] == '{') {
+                                if ((str[i] == '[' || str[i] == '{') && !isInQuotes) {
                                     propCount += 1;
                                 }
 							    if (propCount == 0 && !isInQuotes) {
@@ -270,13 +270,14 @@ public class RecommandHandler : MonoBehaviour {
 									    list.Add(new JSONObject(str.Substring(token_tmp + 1, i - token_tmp - 1)));
 									    token_tmp = i;
 								    }
-								    if (str[i] == ']' || str[i] == '}') {
-									    // The closing bracket ends the last value. propCount then
-									    // drops below zero, so later characters are not split.
+								    if ((str[i] == ']' || str[i] == '}') && i - token_tmp > 1) {
+									    // The closing bracket ends the last value, if there is one,
+									    // so [] and {} stay empty. propCount then drops below zero,
+									    // so later characters are not split.
 									    list.Add(new JSONObject(str.Substring(token_tmp + 1, i - token_tmp - 1)));
 								    }
 							    }
-							    if (str[i] == ']' || str[i] == '}') {
+							    if ((str[i] == ']' || str[i] == '}') && !isInQuotes) {
 								    propCount -= 1;
 							    }
 						    }
@@ -454,15 +455,14 @@ public class RecommandHandler : MonoBehaviour {
             string str = string.Empty;
             switch (this.type){
                 case Type.STRING :
-                    // Strings are written without escaping.
-                    str += "\"" + this.str + "\"";
+                    // Backslashes and quotes are escaped, so the parser reads the string back.
+                    str += "\"" + this.str.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 break;
                 case Type.NUMBER :
-                    str += this.n;
+                    str += this.n.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 break;
                 case Type.OBJECT :
-                    // An OBJECT with no fields prints as null. An empty ARRAY below prints as an
-                    // empty string.
+                    // An OBJECT with no fields prints as null. An empty ARRAY below prints as [].
                     if(this.list.Count > 0){
                         str = "{";
 
@@ -490,6 +490,8 @@ public class RecommandHandler : MonoBehaviour {
                         }
                         str = str.Substring(0, str.Length - 1);
                         str += "]";
+                    }else{
+                        str += "[]";
                     }
                 break;
                 case Type.BOOL :

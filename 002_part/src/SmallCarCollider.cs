@@ -203,7 +203,7 @@ public class SmallCarCollider : MonoBehaviour {
 			scroeGui[2].color = Color.green;
 			levelTexture.transform.position = levelVector3;
 			addVector3.Set(guiX, guiY - 0.05f, z);
-			addGreenNomalTexture = Instantiate(addGui_blue, addVector3, this.transform.rotation) as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green, addVector3, this.transform.rotation) as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -216,7 +216,7 @@ public class SmallCarCollider : MonoBehaviour {
 			scroeGui[3].color = Color.green;
 			levelTexture.transform.position = levelVector3;
 			addVector3.Set(guiX, guiY - 0.05f, z);
-			addGreenNomalTexture = Instantiate(addGui_blue, addVector3, this.transform.rotation) as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green, addVector3, this.transform.rotation) as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -229,7 +229,7 @@ public class SmallCarCollider : MonoBehaviour {
 			scroeGui[4].color = Color.green;
 			levelTexture.transform.position = levelVector3;
 			addVector3.Set(guiX, guiY - 0.05f, z);
-			addGreenNomalTexture = Instantiate(addGui_blue, addVector3, this.transform.rotation) as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green, addVector3, this.transform.rotation) as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
@@ -242,7 +242,7 @@ public class SmallCarCollider : MonoBehaviour {
 			scroeGui[5].color = Color.green;
 			levelTexture.transform.position = levelVector3;
 			addVector3.Set(guiX, guiY - 0.05f, z);
-			addGreenNomalTexture = Instantiate(addGui_blue, addVector3, this.transform.rotation) as GUITexture;
+			addGreenNomalTexture = Instantiate(addGui_green, addVector3, this.transform.rotation) as GUITexture;
 			green_color = addGreenNomalTexture.color;
 			green_color = Color.green;
 			addGreenNomalTexture.transform.position = addVector3;
