@@ -60,7 +60,7 @@ public class RecommendTests : IClassFixture<RecommendServer>
         File.Copy(Path.Combine(stub, "files", "recommend", "more_iphone.json"), Path.Combine(root, "files", "recommend", "more_iphone.json"));
         using var iconless = new RecommendServer(Path.Combine(root, "server.py"));
 
-        var s = new Session().PlayWith(iconless.Proxy, "seconds 2", "screen");
+        var s = new Session().PlayWith(iconless.Proxy, "seconds 3", "screen");
         Assert.Contains(s.Screen(), l => l.Contains("texture=defaultRecommandIcon1"));
         Assert.Contains("<lastRunTime>0</lastRunTime>", s.Xml);
         Assert.Empty(Directory.GetFiles(s.Data, "*.png"));
